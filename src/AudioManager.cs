@@ -6,7 +6,7 @@ public class AudioManager : MonoBehaviour
     public AudioClip[] audioClips;
 
     [HideInInspector]
-    public List<AudioSource> mAudioSources;
+    public List<AudioSource> mAudioSources = new List<AudioSource>();
 
     public static AudioManager mAudioManager_Instance;
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HealthManager : MonoBehaviour
+{
+    public int Health = 100;
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test builds its scene in code, as a Unity scene would hold it, with an AudioManager whose
+// clips are named 0 to 19.
+public abstract class Scene
+{
+    readonly StringWriter log = new StringWriter();
+    protected readonly AudioManager Sound;
+
+    protected Scene()
+    {
+        Engine.Reset();
+        AudioManager.mAudioManager_Instance = null;
+        Spawned.Made.Clear();
+        Console.SetOut(log);
+        Sound = Make("AudioManager", 0, 500).AddComponent<AudioManager>();
+        Sound.audioClips = Enumerable.Range(0, 20).Select(i => new AudioClip(i.ToString())).ToArray();
+    }
+
+    protected static GameObject Make(string name, float x, float y = 0f, string tag = "Untagged", string layer = null, float radius = 0f)
+    {
+        GameObject obj = new GameObject(name) { tag = tag };
+        obj.transform.position = new Vector3(x, y, 0f);
+        if (layer != null)
+            obj.layer = LayerMask.NameToLayer(layer);
+        if (radius > 0f)
+            obj.AddComponent<Collider2D>().radius = radius;
+        return obj;
+    }
+
+    protected static Transform Child(GameObject parent, string name, float x, float y)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        child.transform.localPosition = new Vector3(x, y, 0f);
+        return child.transform;
+    }
+
+    // An inactive object whose copies are recorded in Spawned.Made.
+    protected static GameObject Prefab(string name, float radius = 0f)
+    {
+        GameObject prefab = Make(name, 0f, radius: radius);
+        prefab.SetActive(false);
+        prefab.AddComponent<Spawned>();
+        if (radius > 0f)
+            prefab.AddComponent<Rigidbody2D>();
+        return prefab;
+    }
+
+    protected static GameObject BulletPrefab(bool playerBullet, bool sword)
+    {
+        GameObject prefab = Prefab("Bullet", 0.1f);
+        Bullet bullet = prefab.AddComponent<Bullet>();
+        bullet.PlayerBullet = playerBullet;
+        bullet.Sword = sword;
+        bullet.DmgFX = Prefab("DmgFX");
+        bullet.CactiFX = Prefab("CactiFX");
+        return prefab;
+    }
+
+    protected static void Run(float seconds)
+    {
+        for (int frame = 0; frame < Math.Round(seconds * 60f); frame++)
+            Engine.Step(1f / 60f);
+    }
+
+    protected int Played(int clip) => log.ToString().Split('\n').Count(line => line.TrimEnd().EndsWith("sound: " + clip));
+
+    protected static List<GameObject> Copies(string name) => Spawned.Made.FindAll(o => o.name == name + "(Clone)");
+}
+
+public class Spawned : MonoBehaviour
+{
+    public static readonly List<GameObject> Made = new List<GameObject>();
+
+    void Awake()
+    {
+        if (gameObject.activeSelf)
+            Made.Add(gameObject);
+    }
+}
