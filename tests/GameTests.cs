@@ -1,8 +1,8 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Build;
 
 public class GameTests : Scene
 {
@@ -162,31 +162,14 @@ public class GameTests : Scene
     [Fact]
     public void ElitePatrolsSpotsShootsAndReturns() => EnemyPath<EliteBehaviour>(6);
 
-    static void Set<T>(T behaviour, string field, object value) => typeof(T).GetField(field).SetValue(behaviour, value);
-
-    static T Enemy<T>(float y, string state) where T : MonoBehaviour, new()
-    {
-        GameObject body = Make("Enemy", 0f, y, "Enemy", "Enemy", 0.5f);
-        body.AddComponent<Rigidbody2D>();
-        body.AddComponent<SpriteRenderer>();
-        T behaviour = body.AddComponent<T>();
-        Set(behaviour, "animator", body.AddComponent<Animator>());
-        Set(behaviour, "raycastPOS", Child(body, "Probe", 0.6f, 0f));
-        Set(behaviour, "raycastPOS2", Child(body, "Probe2", 0.6f, -0.3f));
-        Set(behaviour, "shootPOS", Child(body, "Shoot", 0.7f, 0f));
-        Set(behaviour, "Enemy_BulletPrefab", BulletPrefab(false, false));
-        Set(behaviour, "DefaultEnemyState", Enum.Parse(typeof(T).GetField("DefaultEnemyState").FieldType, state));
-        return behaviour;
-    }
-
     void EnemyPath<T>(int shotClip) where T : MonoBehaviour, new()
     {
-        T enemy = Enemy<T>(0f, "Patrol");
+        T enemy = Enemy<T>("Enemy", 0f, 0f, "Patrol", BulletPrefab(false, false));
         float speed = (float)typeof(T).GetField("MaxMoveSpeed").GetValue(enemy);
         float cooldown = (float)typeof(T).GetField("CooldownTimer").GetValue(enemy);
         Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
         Make("Wall", 3f, layer: "Wall", radius: 0.5f);
-        T idle = Enemy<T>(50f, "Shoot");
+        T idle = Enemy<T>("Idle", 0f, 50f, "Shoot", BulletPrefab(false, false));
 
         Run(1f / 60f);
         Assert.Equal(speed, body.velocity.x);
@@ -216,12 +199,7 @@ public class GameTests : Scene
     [Fact]
     public void PrologueTypesItsFiveLines()
     {
-        GameObject ui = Make("Prologue", 0f);
-        Text[] texts = Array.ConvertAll(new[] { "First", "Second", "Third", "Fourth", "Fifth" },
-            name => Child(ui, name, 0f, 0f).gameObject.AddComponent<Text>());
-        PrologueUI prologue = ui.AddComponent<PrologueUI>();
-        typeof(PrologueUI).GetField("PT", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(prologue, Make("Writer", 0f).AddComponent<PrologueText>());
+        Text[] texts = Prologue(0f, 0f);
 
         Run(1.5f);
         Assert.InRange(texts[0].text.Length, 2, 20);

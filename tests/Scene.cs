@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Build;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -24,46 +25,16 @@ public abstract class Scene
         Sound.audioClips = Enumerable.Range(0, 20).Select(i => new AudioClip(i.ToString())).ToArray();
     }
 
-    protected static GameObject Make(string name, float x, float y = 0f, string tag = "Untagged", string layer = null, float radius = 0f)
-    {
-        GameObject obj = new GameObject(name) { tag = tag };
-        obj.transform.position = new Vector3(x, y, 0f);
-        if (layer != null)
-            obj.layer = LayerMask.NameToLayer(layer);
-        if (radius > 0f)
-            obj.AddComponent<Collider2D>().radius = radius;
-        return obj;
-    }
-
-    protected static Transform Child(GameObject parent, string name, float x, float y)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        child.transform.localPosition = new Vector3(x, y, 0f);
-        return child.transform;
-    }
-
     // An inactive object whose copies are recorded in Spawned.Made.
     protected static GameObject Prefab(string name, float radius = 0f)
     {
-        GameObject prefab = Make(name, 0f, radius: radius);
-        prefab.SetActive(false);
+        GameObject prefab = Build.Prefab(name, radius);
         prefab.AddComponent<Spawned>();
-        if (radius > 0f)
-            prefab.AddComponent<Rigidbody2D>();
         return prefab;
     }
 
-    protected static GameObject BulletPrefab(bool playerBullet, bool sword)
-    {
-        GameObject prefab = Prefab("Bullet", 0.1f);
-        Bullet bullet = prefab.AddComponent<Bullet>();
-        bullet.PlayerBullet = playerBullet;
-        bullet.Sword = sword;
-        bullet.DmgFX = Prefab("DmgFX");
-        bullet.CactiFX = Prefab("CactiFX");
-        return prefab;
-    }
+    protected static GameObject BulletPrefab(bool playerBullet, bool sword) =>
+        Build.Shot(Prefab("Bullet", 0.1f), playerBullet, sword, Prefab("DmgFX"), Prefab("CactiFX"));
 
     protected static void Run(float seconds)
     {
