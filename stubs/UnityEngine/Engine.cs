@@ -88,8 +88,7 @@ namespace UnityEngine
                     Collider2D a = colliders[i], b = colliders[j];
                     if (a.gameObject == b.gameObject || a.GetComponent<Rigidbody2D>() is null && b.GetComponent<Rigidbody2D>() is null)
                         continue;
-                    Vector3 gap = a.transform.position - b.transform.position;
-                    if (gap.x * gap.x + gap.y * gap.y >= (a.radius + b.radius) * (a.radius + b.radius))
+                    if (!Overlap(a.transform.position, b.transform.position, a.radius + b.radius))
                         touching.Remove((a, b));
                     else if (touching.Add((a, b)))
                     {
@@ -97,6 +96,13 @@ namespace UnityEngine
                         Collide(b.gameObject, a);
                     }
                 }
+        }
+
+        // Two circles overlap when their centres are closer than the sum of their radii.
+        internal static bool Overlap(Vector2 a, Vector2 b, float radii)
+        {
+            float dx = a.x - b.x, dy = a.y - b.y;
+            return dx * dx + dy * dy < radii * radii;
         }
 
         static void Collide(GameObject obj, Collider2D other)

@@ -92,11 +92,7 @@ namespace UnityEngine
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
         {
-            return Engine.Colliders(layerMask).FindAll(c =>
-            {
-                Vector3 gap = c.transform.position - (Vector3)point;
-                return gap.x * gap.x + gap.y * gap.y < (radius + c.radius) * (radius + c.radius);
-            }).ToArray();
+            return Engine.Colliders(layerMask).FindAll(c => Engine.Overlap(c.transform.position, point, radius + c.radius)).ToArray();
         }
     }
 }
