@@ -52,10 +52,10 @@ public class EliteBehaviour : MonoBehaviour
         if(EnemySpriteRenderer.flipX)
         {
             initialDirection = Vector2.left;
-            // Probes are mirrored by negating their right-facing offsets so they lead on the
-            // facing side.
-            raycastPOS.localPosition = -DefaultRaycastPOS;
-            raycastPOS2.localPosition = -DefaultRaycastPOS2;
+            // Probes are mirrored by negating the x of their right-facing offsets so they lead on
+            // the facing side.
+            raycastPOS.localPosition = new Vector3(-DefaultRaycastPOS.x, DefaultRaycastPOS.y, DefaultRaycastPOS.z);
+            raycastPOS2.localPosition = new Vector3(-DefaultRaycastPOS2.x, DefaultRaycastPOS2.y, DefaultRaycastPOS2.z);
             CurrMoveSpeed = -MaxMoveSpeed;
             // Animator speeds are magnitudes: the left one gets +MaxMoveSpeed while velocity is
             // negative.
@@ -104,7 +104,7 @@ public class EliteBehaviour : MonoBehaviour
         if(EnemySpriteRenderer.flipX)
         {
             spotDirection = Vector2.left;
-            shootPOS.localPosition = -DefaultShootPOS;
+            shootPOS.localPosition = new Vector3(-DefaultShootPOS.x, DefaultShootPOS.y, DefaultShootPOS.z);
         }
         else
         {
@@ -119,6 +119,7 @@ public class EliteBehaviour : MonoBehaviour
         if(hitBox == true)
         {
             TargetLost = false;
+            CurrCooldownTimer = 0f;
             Debug.DrawRay(transform.position, spotDirection * SpottingRange, Color.yellow);
             PlayerTarget = hitBox.transform;
             currEnemyState = EnemyState.Shoot;
@@ -140,8 +141,8 @@ public class EliteBehaviour : MonoBehaviour
         if(!TargetLost)
             return;
 
-        // The timer is not cleared on a new sighting, so separate lapses add up toward
-        // CooldownTimer.
+        // A new sighting clears the timer, so only CooldownTimer seconds of continuous absence
+        // count.
         CurrCooldownTimer += Time.deltaTime;
 
         if(CurrCooldownTimer >= CooldownTimer)
@@ -164,7 +165,7 @@ public class EliteBehaviour : MonoBehaviour
         if(target.position.x < transform.position.x)
         {
             EnemySpriteRenderer.flipX = true;
-            shootPOS.localPosition = -DefaultShootPOS;
+            shootPOS.localPosition = new Vector3(-DefaultShootPOS.x, DefaultShootPOS.y, DefaultShootPOS.z);
             animator.SetFloat("EliteSpeedL", 0);
             animator.SetFloat("EliteSpeedR", 0);
             animator.SetBool("EliteRight", false);
@@ -212,7 +213,7 @@ public class EliteBehaviour : MonoBehaviour
 
     private void Start()
     {
-        // Authored offsets are taken as right-facing; every mirror negates them.
+        // Authored offsets are taken as right-facing; every mirror negates their x.
         DefaultRaycastPOS = raycastPOS.localPosition;
         DefaultRaycastPOS2 = raycastPOS2.localPosition;
         DefaultShootPOS = shootPOS.localPosition;

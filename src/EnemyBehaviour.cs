@@ -53,9 +53,9 @@ public class EnemyBehaviour : MonoBehaviour
         if(EnemySpriteRenderer.flipX)
         {
             initialDirection = Vector2.left;
-            // Negating the right-facing offsets keeps both wall probes ahead of the enemy.
-            raycastPOS.localPosition = -DefaultRaycastPOS;
-            raycastPOS2.localPosition = -DefaultRaycastPOS2;
+            // Negating the x of the right-facing offsets keeps both wall probes ahead of the enemy.
+            raycastPOS.localPosition = new Vector3(-DefaultRaycastPOS.x, DefaultRaycastPOS.y, DefaultRaycastPOS.z);
+            raycastPOS2.localPosition = new Vector3(-DefaultRaycastPOS2.x, DefaultRaycastPOS2.y, DefaultRaycastPOS2.z);
             CurrMoveSpeed = -MaxMoveSpeed;
             // Animator speeds are magnitudes: the left parameter is positive while velocity is
             // negative.
@@ -106,7 +106,7 @@ public class EnemyBehaviour : MonoBehaviour
         if(EnemySpriteRenderer.flipX)
         {
             spotDirection = Vector2.left;
-            shootPOS.localPosition = -DefaultShootPOS;
+            shootPOS.localPosition = new Vector3(-DefaultShootPOS.x, DefaultShootPOS.y, DefaultShootPOS.z);
         }
         else
         {
@@ -121,6 +121,7 @@ public class EnemyBehaviour : MonoBehaviour
         if(hitBox == true)
         {
             TargetLost = false;
+            CurrCooldownTimer = 0f;
             Debug.DrawRay(transform.position, spotDirection * SpottingRange, Color.yellow);
             PlayerTarget = hitBox.transform;
             currEnemyState = EnemyState.Shoot;
@@ -142,8 +143,8 @@ public class EnemyBehaviour : MonoBehaviour
         if(!TargetLost)
             return;
 
-        // Not zeroed when the player is seen again, so short lapses accumulate toward the 3 s
-        // default.
+        // Zeroed when the player is seen again, so only a continuous 3 s lapse (the default)
+        // counts.
         CurrCooldownTimer += Time.deltaTime;
 
         if(CurrCooldownTimer >= CooldownTimer)
@@ -169,7 +170,7 @@ public class EnemyBehaviour : MonoBehaviour
         if(target.position.x < transform.position.x)
         {
             EnemySpriteRenderer.flipX = true;
-            shootPOS.localPosition = -DefaultShootPOS;
+            shootPOS.localPosition = new Vector3(-DefaultShootPOS.x, DefaultShootPOS.y, DefaultShootPOS.z);
             animator.SetFloat("EnemySpeedL", 0);
             animator.SetFloat("EnemySpeedR", 0);
             animator.SetBool("EnemyRight", false);
@@ -218,7 +219,7 @@ public class EnemyBehaviour : MonoBehaviour
 
     private void Start()
     {
-        // These authored offsets count as right-facing; mirroring negates them.
+        // These authored offsets count as right-facing; mirroring negates their x.
         DefaultRaycastPOS = raycastPOS.localPosition;
         DefaultRaycastPOS2 = raycastPOS2.localPosition;
         DefaultShootPOS = shootPOS.localPosition;

@@ -170,6 +170,8 @@ public class GameTests : Scene
         Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
         Make("Wall", 3f, layer: "Wall", radius: 0.5f);
         T idle = Enemy<T>("Idle", 0f, 50f, "Shoot", BulletPrefab(false, false));
+        // A raised shoot point stays raised facing left, so the player standing a little higher is seen.
+        enemy.transform.Find("ShootPOS").localPosition = new Vector3(0.7f, 0.2f, 0f);
 
         Run(1f / 60f);
         Assert.Equal(speed, body.velocity.x);
@@ -178,7 +180,7 @@ public class GameTests : Scene
         Assert.True(enemy.GetComponent<SpriteRenderer>().flipX);
         Assert.True(enemy.transform.position.x < 1.5f);
 
-        GameObject player = Make("Player", enemy.transform.position.x - 3f, 0f, "Player", "Player", 0.5f);
+        GameObject player = Make("Player", enemy.transform.position.x - 3f, 0.5f, "Player", "Player", 0.5f);
         HealthManager health = player.AddComponent<HealthManager>();
         Run(0.2f);
         Assert.Equal(0f, body.velocity.x);
@@ -191,6 +193,10 @@ public class GameTests : Scene
         Assert.Equal(0f, body.velocity.x);
         Run(0.2f);
         Assert.Equal(-speed, body.velocity.x);
+        // Facing left, the probes keep their authored heights: the lower one finds a low wall.
+        Make("Low wall", enemy.transform.position.x - 2f, -0.8f, layer: "Wall", radius: 0.6f);
+        Run(0.5f);
+        Assert.Equal(speed, body.velocity.x);
 
         Assert.Equal("Idle", typeof(T).GetField("DefaultEnemyState").GetValue(idle).ToString());
         Assert.Equal(0f, idle.transform.position.x);
