@@ -62,6 +62,20 @@ static class Build
         return behaviour;
     }
 
+    // A DetectEnemy watching the Enemy layer around x, with its two last blocks, still closed, at
+    // x - apart and x + apart.
+    public static DetectEnemy Detect(float x, float apart)
+    {
+        DetectEnemy detect = Make("DetectEnemy", x).AddComponent<DetectEnemy>();
+        detect.detectPoint = detect.transform;
+        detect.enemyLayer = LayerMask.GetMask("Enemy");
+        detect.lastBlock1 = Make("LastBlock1", x - apart);
+        detect.lastBlock2 = Make("LastBlock2", x + apart);
+        detect.lastBlock1.SetActive(false);
+        detect.lastBlock2.SetActive(false);
+        return detect;
+    }
+
     // A PrologueUI with its five child Texts, and its PT pointing at a PrologueText.
     public static Text[] Prologue(float x, float y)
     {

@@ -40,13 +40,7 @@ static class Program
         arrows.playerLayer = LayerMask.GetMask("Player");
         arrows.ArrowPrefab = Shot(Prefab("Arrow", 0.1f), false, false, dmgFX, cactiFX);
 
-        DetectEnemy detect = Make("DetectEnemy", 0f).AddComponent<DetectEnemy>();
-        detect.detectPoint = detect.transform;
-        detect.enemyLayer = LayerMask.GetMask("Enemy");
-        detect.lastBlock1 = Make("LastBlock1", -15f);
-        detect.lastBlock2 = Make("LastBlock2", 15f);
-        detect.lastBlock1.SetActive(false);
-        detect.lastBlock2.SetActive(false);
+        DetectEnemy detect = Detect(0f, 15f);
 
         string[] shown = new string[lines.Length];
         float[] typedAt = new float[lines.Length];

@@ -139,13 +139,7 @@ public class GameTests : Scene
     public void DetectEnemyOpensBlocksOnceNoEnemyIsNear()
     {
         GameObject enemy = Make("Enemy", 30f, layer: "Enemy", radius: 0.5f);
-        DetectEnemy detect = Make("Detect", 0f).AddComponent<DetectEnemy>();
-        detect.detectPoint = detect.transform;
-        detect.enemyLayer = LayerMask.GetMask("Enemy");
-        detect.lastBlock1 = Make("Block1", -5f);
-        detect.lastBlock2 = Make("Block2", 5f);
-        detect.lastBlock1.SetActive(false);
-        detect.lastBlock2.SetActive(false);
+        DetectEnemy detect = Detect(0f, 5f);
         Run(2f);
         Assert.False(detect.lastBlock1.activeSelf || detect.lastBlock2.activeSelf);
 
